@@ -37,8 +37,6 @@ public class JobTests
 		return output.ToString();
 	}
 
-	void Drag(float dx, float dy) => Input.touches = new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2 { x = dx, y = dy } } };
-
 	void StallAtEnd(int at)
 	{
 		player.duration = 60000;
@@ -48,10 +46,12 @@ public class JobTests
 	}
 
 	[Fact]
-	public void StartFindsTheMainAndEyeCameras()
+	public void SplitScreenPutsTheEyeCamerasFoundByStartOverTheMainCamera()
 	{
 		Frame("SetSpanScreen", "1");
 		Assert.Equal((0f, 0f, -1f), (left.depth, right.depth, main.depth));
+		Frame("SetSpanScreen", "0");
+		Assert.Equal((-1f, -1f, 0f), (left.depth, right.depth, main.depth));
 	}
 
 	[Fact]
@@ -134,31 +134,18 @@ public class JobTests
 		Assert.Contains("HandMessage(4200)", Frame("SeekTo", "4200"));
 	}
 
-	[Fact]
-	public void GyroscopeAddsTheHeadAndStopsDrags()
+	[Theory]
+	[InlineData("setGycroscope")]
+	[InlineData("SetSpanScreen")]
+	public void GyroscopeAndSplitScreenAddTheHeadAndStopDrags(string command)
 	{
-		Frame("setGycroscope", "1");
+		Frame(command, "1");
 		Assert.NotNull(obj.GetComponent<CardboardHead>());
 		Assert.False(Cardboard.SDK.VRModeEnabled);
-		Drag(10, 5);
+		Input.touches = new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2 { x = 10, y = 5 } } };
 		Frame();
 		Assert.Equal(new Vector3(), obj.transform.localEulerAngles);
-		Frame("setGycroscope", "0");
-		Assert.Null(obj.GetComponent<CardboardHead>());
-	}
-
-	[Fact]
-	public void SplitScreenAddsTheHeadAndStopsDragsUntilTurnedOff()
-	{
-		Frame("SetSpanScreen", "1");
-		Assert.NotNull(obj.GetComponent<CardboardHead>());
-		Assert.False(Cardboard.SDK.VRModeEnabled);
-		Drag(10, 5);
-		Frame();
-		Assert.Equal(new Vector3(), obj.transform.localEulerAngles);
-		Input.touches = new Touch[0];
-		Frame("SetSpanScreen", "0");
-		Assert.Equal((-1f, -1f, 0f), (left.depth, right.depth, main.depth));
+		Frame(command, "0");
 		Assert.Null(obj.GetComponent<CardboardHead>());
 	}
 
