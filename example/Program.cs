@@ -3,7 +3,7 @@
 using System;
 using UnityEngine;
 
-new GameObject { tag = "MainCamera" }.AddComponent<Camera>();
+Camera main = new GameObject { tag = "MainCamera" }.AddComponent<Camera>();
 Camera left = new GameObject { tag = "left" }.AddComponent<Camera>();
 Camera right = new GameObject { tag = "right" }.AddComponent<Camera>();
 left.depth = right.depth = -1;
@@ -34,5 +34,5 @@ for (string line; (line = Console.ReadLine()) != null;) {
 	}
 	script.SendMessage("Update");
 	Vector3 e = script.transform.localEulerAngles;
-	Console.WriteLine($"view: angles ({e.x}, {e.y}, {e.z}) depth main {Camera.main.depth} left {left.depth} right {right.depth} head {script.GetComponent<CardboardHead>() != null}");
+	Console.WriteLine($"view: angles ({e.x}, {e.y}, {e.z}) depth main {main.depth} left {left.depth} right {right.depth} head {script.GetComponent<CardboardHead>() != null}");
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using State = MediaPlayerCtrl.MEDIAPLAYER_STATE;
 
-// One scene a test, as the example host builds it; the activity's calls are read from standard output.
+// One scene a test: three tagged cameras, the player and the script on objects of their own; the activity's calls are read from standard output.
 public class JobTests
 {
 	StringWriter output = new StringWriter();
