@@ -234,38 +234,38 @@ public class MedaiPlayerSampleSphereGUI : MonoBehaviour
 
 	void setTouch()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("setTouch");
 	}
 
 	void SetShowLoadingBar(int show)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("SetLoadingBar",show);
 	}
 
 	void UpdateProgress()
 	{
 		int temp = getCurrent ();
-		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("HandMessage",temp);
 	}
 
 	void debugPrint(string str)
 	{
-		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("debugPrint",str);
 	}
 
 	void setInfo()
 	{
 		int temp = getDura ();
-		AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("setInfo",temp);
 		// A duration of 0 means it is not known yet, so Update keeps calling this until it is
 		// nonzero.

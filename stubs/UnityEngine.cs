@@ -99,9 +99,13 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) => touches[index];
 	}
 
-	// The app's activity: each call is one line on standard output, what the app would receive.
-	public class AndroidJavaObject
+	// The app's activity: each call is one line on standard output, what the app would receive. Like a JNI
+	// reference, each handle stays open until it is disposed; live counts the open ones.
+	public class AndroidJavaObject : IDisposable
 	{
+		public static int live;
+		public AndroidJavaObject() => live++;
+		public void Dispose() => live--;
 		public void Call(string methodName, params object[] args) => Console.WriteLine(methodName + "(" + string.Join(", ", args) + ")");
 	}
 

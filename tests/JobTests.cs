@@ -18,6 +18,7 @@ public class JobTests
 		GameObject.scene.Clear();
 		Input.touches = new Touch[0];
 		Cardboard.SDK.VRModeEnabled = true;
+		AndroidJavaObject.live = 0;
 		main = new GameObject { tag = "MainCamera" }.AddComponent<Camera>();
 		left = new GameObject { tag = "left" }.AddComponent<Camera>();
 		right = new GameObject { tag = "right" }.AddComponent<Camera>();
@@ -70,6 +71,7 @@ public class JobTests
 	{
 		player.position = 1234;
 		Assert.Contains("HandMessage(1234)", Frame());
+		Assert.Equal(0, AndroidJavaObject.live);
 	}
 
 	[Fact]
