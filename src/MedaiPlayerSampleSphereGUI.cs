@@ -46,8 +46,7 @@ public class MedaiPlayerSampleSphereGUI : MonoBehaviour
                         pos = getCurrent();
                         debugPrint("没准备好");
                         debugPrint("current=" + getCurrent());
-                        int flag = 1;
-                        SetShowLoadingBar(flag);
+                        SetShowLoadingBar(1);
                         // The flag flips so the loading bar is switched on once per stall rather
                         // than on every frame. The PLAYING case flips it back.
                         isShowLoadingBar = !isShowLoadingBar;
@@ -74,8 +73,7 @@ public class MedaiPlayerSampleSphereGUI : MonoBehaviour
                             pos = getCurrent();
                             debugPrint("没播完");
                             debugPrint("current=" + getCurrent());
-                            int flag = 1;
-                            SetShowLoadingBar(flag);
+                            SetShowLoadingBar(1);
                             isShowLoadingBar = !isShowLoadingBar;
                         }
                        
@@ -96,8 +94,7 @@ public class MedaiPlayerSampleSphereGUI : MonoBehaviour
                     {
                         debugPrint(string.Empty);
                         isShowLoadingBar = !isShowLoadingBar;
-                        int flag = 0;
-                        SetShowLoadingBar(flag);
+                        SetShowLoadingBar(0);
                     }
                 }
                 break;
